@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public partial class RadioTowerScr : MonoBehaviour
+
+	
+{	
+	public RadioTowerScr ()
+	{
+		BlinkSpeed = 1f;
+		LightOnIntensity = 1f;	
+	}
+
+	public void Start ()
+	{		
+		GetComponent<Light> ().intensity = LightOnIntensity;
+	}
+	
+	public void Update ()
+	{			
+		SecondsPassed += Time.deltaTime;
+		
+		// The light toggles between the two intensities every BlinkSpeed seconds. Exact equality
+		// holds because this script assigns only those two values.
+		if ((GetComponent<Light> ().intensity == LightOnIntensity) && SecondsPassed >= BlinkSpeed) {
+			GetComponent<Light> ().intensity = LightOffIntensity;
+			SecondsPassed = 0; } else if ((GetComponent<Light> ().intensity == LightOffIntensity) && SecondsPassed >= BlinkSpeed) {
+			GetComponent<Light> ().intensity = LightOnIntensity;
+			SecondsPassed = 0;
+		}
+	}
+}
