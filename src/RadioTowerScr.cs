@@ -4,6 +4,11 @@ public partial class RadioTowerScr : MonoBehaviour
 
 	
 {	
+	public float BlinkSpeed;
+	public float LightOnIntensity;
+	public float LightOffIntensity;
+	private float SecondsPassed;
+
 	public RadioTowerScr ()
 	{
 		BlinkSpeed = 1f;
