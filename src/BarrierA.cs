@@ -27,5 +27,6 @@ public class BarrierA : MonoBehaviour
 			t += Time.deltaTime / time;
 			yield return null;
 		}
+		transform.rotation = targetRot;
 	}
 }

@@ -210,6 +210,9 @@ public class _SteeringControl : MonoBehaviour
 					if (touchrect.Contains (newpos)) {
 						returning = false;
 						fingerid = touch.fingerId;
+						// A finger that slides in steers from where it enters, not from a stale angle.
+						postouch = newpos - pivotpoint;
+						angletpos1final = Mathf.Atan2 (postouch.y, postouch.x) * Mathf.Rad2Deg;
 					}
 				}
 			}

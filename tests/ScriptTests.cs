@@ -171,6 +171,15 @@ public class ScriptTests
 	}
 
 	[Fact]
+	public void FingerSlidingInSteersFromWhereItEnters ()
+	{
+		var wheel = Wheel ();
+		Frame (At (TouchPhase.Moved, 90));
+		Frame (At (TouchPhase.Moved, 100));
+		Assert.Equal (10, Turned (wheel), 0.01);
+	}
+
+	[Fact]
 	public void SecondFingerDoesNotSteer ()
 	{
 		var wheel = Wheel ();
