@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class RadioTowerScr : MonoBehaviour
+public class RadioTowerScr : MonoBehaviour
 
 	
 {	
