@@ -19,7 +19,7 @@ public class WaveAnimator : MonoBehaviour
 		waveAndDist.x += Time.deltaTime * 0.1f * curWindStrength * Random.value;
 		waveAndDist.y -= Time.deltaTime * 0.1f * curWindStrength * Random.value;
     
-		GetComponent<Renderer>().material.SetVector ("_WaveAndDistance", new Vector4 (waveAndDist.x, waveAndDist.y, waveAndDist.z, waveAndDist.w));
+		GetComponent<Renderer>().material.SetVector ("_WaveAndDistance", waveAndDist);
  
  
  
