@@ -219,10 +219,8 @@ public class _SteeringControl : MonoBehaviour
 			
 			if ((touch.phase == TouchPhase.Canceled) || (touch.phase == TouchPhase.Ended)) {
 				if (touchrect.Contains (newpos)) {
-					if (touchrect.Contains (newpos)) { 
-						fingerid = -1;				
-						returning = true;
-					}
+					fingerid = -1;				
+					returning = true;
 				}
 			}
 		}
